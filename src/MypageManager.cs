@@ -222,9 +222,11 @@ public class MypageManager : MonoBehaviour
     /// <summary>
     /// タイトルへ戻る
     /// </summary>
-    private IEnumerator scMakeTitle()
+    private IEnumerator scMoveTitleScene()
     {
         yield return new WaitForSeconds(3.5f);
+        AppManager.instance.strLoadScene = "Title";
+        AppManager.instance.setMoveScene("Load");
     }
 
     /// <summary>

@@ -283,8 +283,10 @@ public class ResultManager : MonoBehaviour {
         StartCoroutine("scMoveTitleScene");
     }
 	
-	IEnumerator scMakeTitle() {
+	IEnumerator scMoveTitleScene() {
 		yield return new WaitForSeconds(3.5f);
+		AppManager.instance.strLoadScene = "Title";
+		AppManager.instance.setMoveScene("Load");
 	}
 
 	public void touchAvailable() {
