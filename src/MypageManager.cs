@@ -1232,7 +1232,7 @@ public class MypageManager : MonoBehaviour
         f = this.setMarumeProccese(f);
         f *= 100.0f;
         this.goPowerText.GetComponent<UILabel>().text = f.ToString() + "/100";
-        PlayerPrefs.SetFloat("Sutamina",f);
+        PlayerPrefs.SetFloat("Sutamina",f / 100.0f);
         PlayerPrefs.Save();
     }
 
