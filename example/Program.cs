@@ -65,25 +65,26 @@ public static class Program
             EngineHost.strLoadedScene = null;
             buildScene(strArrWords[1]);
         }
-        else if (strArrWords[0] == "tap")
-        {
-            GameObject goTarget = GameObject.Find(strArrWords[1]);
-            if (goTarget == null)
-            {
-                Console.WriteLine("no active object " + strArrWords[1]);
-            }
-            else if (goTarget.GetComponent<BoxCollider>() == null || goTarget.GetComponent<BoxCollider>().enabled)
-            {
-                goTarget.SendMessage("OnClick", null);
-            }
-        }
         else if (strArrWords[0] == "pause")
         {
             EngineHost.sendToAll("OnApplicationPause", true);
         }
         else
         {
-            GameObject.Find("SceneManager").SendMessage(strArrWords[0], strArrWords.Skip(1).ToArray());
+            bool bTap = strArrWords[0] == "tap";
+            GameObject goTarget = GameObject.Find(bTap ? strArrWords[1] : "SceneManager");
+            if (goTarget == null)
+            {
+                Console.WriteLine("no active object " + (bTap ? strArrWords[1] : "SceneManager"));
+            }
+            else if (!bTap)
+            {
+                goTarget.SendMessage(strArrWords[0], strArrWords.Skip(1).ToArray());
+            }
+            else if (goTarget.GetComponent<BoxCollider>() == null || goTarget.GetComponent<BoxCollider>().enabled)
+            {
+                goTarget.SendMessage("OnClick", null);
+            }
         }
         EngineHost.runFrames();
     }

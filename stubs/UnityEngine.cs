@@ -138,6 +138,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// コンポーネントをこのオブジェクトに付ける
+        /// </summary>
         internal T attach<T>(T c) where T : Component
         {
             c.gameObject = this;
@@ -145,6 +148,9 @@ namespace UnityEngine
             return c;
         }
 
+        /// <summary>
+        /// 子とコンポーネントごと複製する。シーンにはまだ置かない
+        /// </summary>
         internal GameObject copyTree()
         {
             GameObject goCopy = new GameObject(this.name, false);
@@ -160,6 +166,9 @@ namespace UnityEngine
             return goCopy;
         }
 
+        /// <summary>
+        /// 子も含めて破棄済みにする
+        /// </summary>
         internal void markDestroyed()
         {
             this.bDestroyed = true;
@@ -184,6 +193,9 @@ namespace UnityEngine
             return this.gameObject.GetComponent<T>();
         }
 
+        /// <summary>
+        /// 値をそのまま写したコンポーネントを作る
+        /// </summary>
         internal Component copy()
         {
             return (Component)this.MemberwiseClone();
@@ -444,32 +456,56 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// 整数を読む。なければ0
+        /// </summary>
         public static int GetInt(string key)
         {
             object value;
             return prefs.TryGetValue(key, out value) && value is int ? (int)value : 0;
         }
 
+        /// <summary>
+        /// 小数を読む。なければ0
+        /// </summary>
         public static float GetFloat(string key)
         {
             object value;
             return prefs.TryGetValue(key, out value) && value is float ? (float)value : 0.0f;
         }
 
+        /// <summary>
+        /// 文字列を読む。なければ空
+        /// </summary>
         public static string GetString(string key)
         {
             object value;
             return prefs.TryGetValue(key, out value) && value is string ? (string)value : "";
         }
 
+        /// <summary>
+        /// 整数を書く
+        /// </summary>
         public static void SetInt(string key, int value) { prefs[key] = value; }
 
+        /// <summary>
+        /// 小数を書く
+        /// </summary>
         public static void SetFloat(string key, float value) { prefs[key] = value; }
 
+        /// <summary>
+        /// 文字列を書く
+        /// </summary>
         public static void SetString(string key, string value) { prefs[key] = value; }
 
+        /// <summary>
+        /// キーを消す
+        /// </summary>
         public static void DeleteKey(string key) { prefs.Remove(key); }
 
+        /// <summary>
+        /// 全てのキーを消す
+        /// </summary>
         public static void DeleteAll() { prefs.Clear(); }
 
         /// <summary>
@@ -502,7 +538,7 @@ namespace UnityEngine
         internal static readonly string strResources = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources");
 
         /// <summary>エンジンの時計(秒)</summary>
-        public static double dTime;
+        private static double dTime;
 
         /// <summary>ゲームが最後に読み込みを頼んだシーン。ホストが読んだらnullに戻す</summary>
         public static string strLoadedScene;
@@ -592,6 +628,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Awakeを呼び、次のフレームの前のStartを予約する
+        /// </summary>
         internal static void awake(MonoBehaviour mb)
         {
             if (mb != null)
@@ -601,6 +640,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// コルーチンを次のyieldまで進め、待つ時刻を決める
+        /// </summary>
         internal static void step(Routine r)
         {
             if (r.enRoutine.MoveNext())
@@ -611,6 +653,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// 基底クラスまで含めて名前でメソッドを探す
+        /// </summary>
         internal static MethodInfo findMethod(Type t, string strName)
         {
             for (; t != null; t = t.BaseType)
@@ -624,6 +669,9 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>
+        /// 引数がひとつならvalueを渡して呼ぶ。中の例外はそのまま投げる
+        /// </summary>
         internal static object invoke(MonoBehaviour mb, MethodInfo mi, object value)
         {
             try
@@ -636,11 +684,17 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// 名前でコンポーネントの型を探す
+        /// </summary>
         internal static Type findType(string strName)
         {
             return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).First(t => t.Name == strName && typeof(Component).IsAssignableFrom(t));
         }
 
+        /// <summary>
+        /// メソッドがあれば呼ぶ
+        /// </summary>
         private static void callIfPresent(MonoBehaviour mb, string strMethod, object value)
         {
             MethodInfo mi = findMethod(mb.GetType(), strMethod);
@@ -650,6 +704,9 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// オブジェクトと全ての子孫
+        /// </summary>
         private static IEnumerable<GameObject> all(GameObject go)
         {
             return new[] { go }.Concat(go.transform.lstChildren.SelectMany(tr => all(tr.gameObject)));

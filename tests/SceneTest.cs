@@ -66,12 +66,24 @@ public abstract class SceneTest
         return swPrinted.ToString();
     }
 
+    /// <summary>
+    /// 表示中のラベルの文字
+    /// </summary>
     protected static string text(string strName) => GameObject.Find(strName).GetComponent<UILabel>().text;
 
+    /// <summary>
+    /// その名前のオブジェクトが表示中か
+    /// </summary>
     protected static bool shown(string strName) => GameObject.Find(strName) != null;
 
+    /// <summary>
+    /// ボタンの鍵が表示中か
+    /// </summary>
     protected static bool locked(string strBtn) => GameObject.Find(strBtn).transform.FindChild("Lock").gameObject.activeSelf;
 
+    /// <summary>
+    /// ボタンのタイトルが表示中か
+    /// </summary>
     protected static bool titled(string strBtn) => GameObject.Find(strBtn).transform.FindChild("StgTitle").gameObject.activeSelf;
 
     /// <summary>
