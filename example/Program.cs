@@ -72,16 +72,18 @@ public static class Program
         else
         {
             bool bTap = strArrWords[0] == "tap";
-            GameObject goTarget = GameObject.Find(bTap ? strArrWords[1] : "SceneManager");
+            string strTarget = bTap ? strArrWords[1] : "SceneManager";
+            GameObject goTarget = GameObject.Find(strTarget);
+            BoxCollider bcTarget = goTarget == null ? null : goTarget.GetComponent<BoxCollider>();
             if (goTarget == null)
             {
-                Console.WriteLine("no active object " + (bTap ? strArrWords[1] : "SceneManager"));
+                Console.WriteLine("no active object " + strTarget);
             }
             else if (!bTap)
             {
                 goTarget.SendMessage(strArrWords[0], strArrWords.Skip(1).ToArray());
             }
-            else if (goTarget.GetComponent<BoxCollider>() == null || goTarget.GetComponent<BoxCollider>().enabled)
+            else if (bcTarget == null || bcTarget.enabled)
             {
                 goTarget.SendMessage("OnClick", null);
             }

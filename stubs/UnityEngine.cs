@@ -38,7 +38,6 @@ namespace UnityEngine
                 return;
             }
             go.transform.SetParent(null, false);
-            EngineHost.lstRoots.Remove(go);
             go.markDestroyed();
         }
 
@@ -227,7 +226,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// 親を付け替える。nullならシーン直下
+        /// 親を付け替える。nullなら親からもシーン直下からも外す
         /// </summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
