@@ -45,7 +45,7 @@ public static class Program
             }
             strLine = srInput.ReadLine();
         }
-        EngineHost.sendToAll("OnApplicationQuit", null);
+        Application.Quit();
         return 0;
     }
 

@@ -324,11 +324,12 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>
-        /// 全スクリプトにOnApplicationQuitを送り、終了をホストに伝える
+        /// 全スクリプトにOnApplicationQuitを送り、PlayerPrefsを書き、終了をホストに伝える
         /// </summary>
         public static void Quit()
         {
             EngineHost.sendToAll("OnApplicationQuit", null);
+            PlayerPrefs.Save();
             EngineHost.bQuit = true;
         }
     }

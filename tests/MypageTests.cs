@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -424,6 +425,8 @@ public class MypageTests : SceneTest
         Assert.Equal("0", PlayerPrefs.GetString("GalleryNew"));
         Assert.False(AudioManager.instance.isPlaySound("title"));
         Assert.Equal("Load/Gallery", asked());
+        Application.Quit();
+        Assert.Contains("GalleryNew\tstring\t0", File.ReadAllLines("PlayerPrefs.txt"));
     }
 
     [Fact]
