@@ -372,7 +372,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// Resources/path.prefab を読み、シーンの外にオブジェクトの木を作る。
-        /// 一行に一つ: 根からのパス(根は「.」)、その後に「:」、コンポーネント名と inactive
+        /// 一行に一つ: 根からのパス(根は「.」)、その後に「:」、コンポーネント名と inactive。
+        /// 「名前=値」は直前のコンポーネントの文字列フィールドに値を入れる
         /// </summary>
         public static Object Load(string path)
         {
@@ -397,6 +398,11 @@ namespace UnityEngine
                     if (strWord == "inactive")
                     {
                         go.SetActive(false);
+                    }
+                    else if (strWord.Contains("="))
+                    {
+                        Component cLast = go.lstComponents.Last();
+                        cLast.GetType().GetField(strWord.Split('=')[0]).SetValue(cLast, strWord.Split('=')[1]);
                     }
                     else
                     {

@@ -249,6 +249,17 @@ public class MypageTests : SceneTest
     }
 
     [Fact]
+    public void theItemPopupClosesWithBatuAndSpendsNothing()
+    {
+        savedGame(0.4f, 3, 2);
+        run("scene Mypage");
+        run("setRecovoryPower");
+        run("tap batu");
+        Assert.False(shown("PopUp(Clone)"));
+        Assert.Equal(new[] { "3", "2", "40/100" }, new[] { text("DangoNum"), text("SenbeiNum"), text("PowerText") });
+    }
+
+    [Fact]
     public void recoveringWithoutItemsOpensTheShop()
     {
         savedGame(0.4f, 0, 0);
