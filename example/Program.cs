@@ -16,6 +16,8 @@ public static class Program
 {
     private static readonly string[] strArrHidden = { "StgSelectMenu", "ArchiveMenu", "KakinMenu", "PopUpBack", "ArchiveNew", "GalleryNew", "GrayScreen",
         "Particle", "Fade", "NendNetiveAd", "Onegai", "KojinDoui", "OverRay", "BlackScreen", "Mask" };
+    /// <summary>ステージ選択メニューに並ぶボタンの名前</summary>
+    private const string strStgSelectBtn = "^(Stg\\d+Btn|ED\\d+|Dammy2?)$";
 
     /// <summary>
     /// 最初のシーン(引数、なければMypage)を開き、入力が尽きるまでコマンドを実行する
@@ -135,7 +137,7 @@ public static class Program
             {
                 child(go, "Lock", true);
             }
-            if (Regex.IsMatch(strName, "^(Stg\\d+Btn|ED\\d+|Dammy2?)$"))
+            if (Regex.IsMatch(strName, strStgSelectBtn))
             {
                 child(go, "StgTitle", false);
             }
@@ -144,7 +146,7 @@ public static class Program
 
         foreach (KeyValuePair<string, GameObject> kv in dicObj)
         {
-            string strParent = Regex.IsMatch(kv.Key, "^(Stg\\d+Btn|ED\\d+|Dammy2?)$") ? "StgSelectMenu"
+            string strParent = Regex.IsMatch(kv.Key, strStgSelectBtn) ? "StgSelectMenu"
                 : Regex.IsMatch(kv.Key, "^(PlaceLabel|KakinBtn)") ? "KakinMenu"
                 : kv.Key == "ArchiveCompRitu" ? "ArchiveMenu"
                 : kv.Key.EndsWith("Num") ? kv.Key.Replace("Num", "") : null;

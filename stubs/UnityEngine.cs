@@ -401,8 +401,9 @@ namespace UnityEngine
                     }
                     else if (strWord.Contains("="))
                     {
+                        string[] strArrField = strWord.Split('=');
                         Component cLast = go.lstComponents.Last();
-                        cLast.GetType().GetField(strWord.Split('=')[0]).SetValue(cLast, strWord.Split('=')[1]);
+                        cLast.GetType().GetField(strArrField[0]).SetValue(cLast, strArrField[1]);
                     }
                     else
                     {
