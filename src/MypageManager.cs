@@ -5,6 +5,7 @@ using MyLib.MyDT;
 using System;
 using UnityEngine.Analytics;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MypageManager : MonoBehaviour
 {
@@ -184,7 +185,7 @@ public class MypageManager : MonoBehaviour
                 PlayerPrefs.SetInt("BeforeYear",AppManager.instance.iYear);
             }
 
-            if(AppManager.instance.iMonth != PlayerPrefs.GetInt("BeforeYear"))
+            if(AppManager.instance.iMonth != PlayerPrefs.GetInt("BeforeMonth"))
             {
                 PlayerPrefs.SetInt("BeforeMonth",AppManager.instance.iMonth);
             }
@@ -254,7 +255,7 @@ public class MypageManager : MonoBehaviour
         // strNextSceneName[0] is the scene to load and [1] is a number of seconds written as a
         // string. The same duration drives the music fade, the TweenAlpha fade and the wait, so
         // the three finish together. A non-numeric [1] makes float.Parse throw.
-        AudioManager.instance._StopEffect("title",float.Parse(strNextSceneName[1]));
+        AudioManager.instance._StopEffect("title",float.Parse(strNextSceneName[1],CultureInfo.InvariantCulture));
 
         this.goGalleryNew.SetActive(false);
         PlayerPrefs.SetString("GalleryNew","0");
@@ -262,8 +263,8 @@ public class MypageManager : MonoBehaviour
         // Input stays blocked from here until the scene changes.
         this.goAllNotActive.SetActive(true);
         this.goFade.SetActive(true);
-        this.goFade.GetComponent<TweenAlpha>().duration = float.Parse(strNextSceneName[1]);
-        yield return new WaitForSeconds(float.Parse(strNextSceneName[1]));
+        this.goFade.GetComponent<TweenAlpha>().duration = float.Parse(strNextSceneName[1],CultureInfo.InvariantCulture);
+        yield return new WaitForSeconds(float.Parse(strNextSceneName[1],CultureInfo.InvariantCulture));
         AppManager.instance.strLoadScene = strNextSceneName[0].ToString();
         AppManager.instance.setMoveScene("Load");
     }
@@ -694,7 +695,7 @@ public class MypageManager : MonoBehaviour
             f2 = this.setMarumeProccese(f2);
 
             //もし必要精神力よりも溜まっている精神力が少ない場合は何も処理しない
-            if(f2 < float.Parse(strTargetGameNum[1]))
+            if(f2 < float.Parse(strTargetGameNum[1],CultureInfo.InvariantCulture))
             {
                 AudioManager.instance._Play("button");
                 Destroy(this.goPopUp);
@@ -709,7 +710,7 @@ public class MypageManager : MonoBehaviour
             // leaves 0.4, shown as "40/100". Float subtraction can leave values such as
             // 0.39999998, which the rounding below trims to two decimals before saving and
             // display.
-            this.goPowerGauge.GetComponent<UISprite>().fillAmount -= float.Parse(strTargetGameNum[1]);
+            this.goPowerGauge.GetComponent<UISprite>().fillAmount -= float.Parse(strTargetGameNum[1],CultureInfo.InvariantCulture);
             float fUsedPower = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
             fUsedPower = this.setMarumeProccese(fUsedPower);
             PlayerPrefs.SetFloat("Sutamina",fUsedPower);
@@ -1227,7 +1228,7 @@ public class MypageManager : MonoBehaviour
 
         // Adds the item's fraction to the gauge. For example, 0.5 plus a senbei's 0.2 gives 0.7,
         // shown as "70/100".
-        this.goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0]);
+        this.goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0],CultureInfo.InvariantCulture);
         float f = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
         f = this.setMarumeProccese(f);
         f *= 100.0f;
@@ -1505,7 +1506,7 @@ public class MypageManager : MonoBehaviour
             this.goStgSelectMenu.SetActive(false);
             this.goPopUpBack.SetActive(false);
             // The cost is shown out of 100. For example, "0.2" reads as 20.
-            this.setPopUp(this.makeStgTitleText(strArrArgs[0]) + "\r\n精神力を" + float.Parse(strArrArgs[1]) * 100.0f + "消費してプレイします。","YesNo","Red");
+            this.setPopUp(this.makeStgTitleText(strArrArgs[0]) + "\r\n精神力を" + float.Parse(strArrArgs[1],CultureInfo.InvariantCulture) * 100.0f + "消費してプレイします。","YesNo","Red");
             this.setPopUpBtnAddFunc("startGamePop",strArrArgs[0],strArrArgs[1]);
             // Sets the popup's gray screen to depth 9, which changes its draw order among the
             // other NGUI widgets.

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using MyLib;
 using MyLib.MyDT;
 using UnityEngine.Analytics;
@@ -628,7 +629,7 @@ public class ResultManager : MonoBehaviour {
 
 		// For example, 0.45 + 0.2 = 0.65, which is rounded, shown as "65/100" and saved back as
 		// 0.65.
-		goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0]);
+		goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0], CultureInfo.InvariantCulture);
 
 		float fPowerGauge = goPowerGauge.GetComponent<UISprite>().fillAmount;
 	
@@ -722,7 +723,7 @@ public class ResultManager : MonoBehaviour {
 
 	public void setNextHelp() {
 		// The counter starts at 0, so the first tap shows "help1". Reaching 5 closes the help, and
-		// the counter then restarts at 1 rather than 0.
+		// the counter then restarts at 0, so the next help starts at "help1" again.
 		iHelpCounter += 1;
 
 		goHelp.GetComponent<UISprite>().spriteName = "help"+iHelpCounter;
@@ -733,7 +734,7 @@ public class ResultManager : MonoBehaviour {
 			Destroy(goHelp);
 			goHelp = null;
 			Resources.UnloadUnusedAssets();
-			iHelpCounter = 1;
+			iHelpCounter = 0;
 		}
 	}
 
@@ -947,13 +948,14 @@ public class ResultManager : MonoBehaviour {
 		setPopUp("おせんべいをゲットしました！", "OK", string.Empty);
 		setPopUpBtnAddFunc("MoveAfter");
 
-		// The count is reloaded from PlayerPrefs, and both the label and the stored value are the
-		// reloaded count plus one.
+		// The count is reloaded from PlayerPrefs, and the label, the stored value and the count in
+		// AppManager all become the reloaded count plus one.
 		AppManager.instance.iKaifukuSenbeiTicketNum = PlayerPrefs.GetInt("kaifuku_ticket_senbei");
 
 		goSenbeiNum.GetComponent<UILabel>().text = (AppManager.instance.iKaifukuSenbeiTicketNum + 1).ToString();
 
 		PlayerPrefs.SetInt("kaifuku_ticket_senbei", AppManager.instance.iKaifukuSenbeiTicketNum + 1);
+		AppManager.instance.iKaifukuSenbeiTicketNum += 1;
 		PlayerPrefs.Save();
 	}
 

@@ -42,6 +42,10 @@ public class ResultTests : SceneTest
         Assert.Equal("おせんべいをゲットしました！", text("PopUpMessage"));
         Assert.Equal("2", text("SenbeiNum"));
         Assert.Equal(2, PlayerPrefs.GetInt("kaifuku_ticket_senbei"));
+        run("tap OK");
+        run("setRecovoryPower");
+        run("tap Recovery20");
+        Assert.Equal(1, PlayerPrefs.GetInt("kaifuku_ticket_senbei"));
     }
 
     [Theory]
