@@ -1251,11 +1251,7 @@ public class MypageManager : MonoBehaviour
         // nearest to the two-decimal value.
         if(fTargetNum.ToString().Length > 3)
         {
-            float fss = fTargetNum;
-            double ddd = (double)fss;
-            double dmarume = System.Math.Round(ddd,2);
-            fTargetNum =  (float)dmarume;
-            return fTargetNum;
+            return (float)System.Math.Round(fTargetNum,2);
         }
 
         return fTargetNum;

@@ -651,14 +651,7 @@ public class ResultManager : MonoBehaviour {
     private float setMarumeProccese(float fTargetNum) {
 
 		if(fTargetNum.ToString().Length > 3) {
-		
-	        float value = fTargetNum;
-
-	        double v = value;
-	        double ret = System.Math.Round(v, 2);
-	        fTargetNum = (float)ret;
-
-			return fTargetNum;
+			return (float)System.Math.Round(fTargetNum, 2);
 		} else {
 			return fTargetNum;
 		}
