@@ -265,7 +265,7 @@ public class MypageManager : MonoBehaviour
         this.goFade.SetActive(true);
         this.goFade.GetComponent<TweenAlpha>().duration = float.Parse(strNextSceneName[1],CultureInfo.InvariantCulture);
         yield return new WaitForSeconds(float.Parse(strNextSceneName[1],CultureInfo.InvariantCulture));
-        AppManager.instance.strLoadScene = strNextSceneName[0].ToString();
+        AppManager.instance.strLoadScene = strNextSceneName[0];
         AppManager.instance.setMoveScene("Load");
     }
 
@@ -400,8 +400,8 @@ public class MypageManager : MonoBehaviour
     {
         this.setMiddleObj("Archive/ArchiveItemDetail",ref goArchiveItemDetail);
 
-        this.goTmp  = this.goArchiveItemDetail.gameObject.transform.FindChild("Scroll View").gameObject;
-        this.goTmp2 = this.goTmp.gameObject.transform.FindChild("Logtext").gameObject;
+        this.goTmp  = this.goArchiveItemDetail.transform.FindChild("Scroll View").gameObject;
+        this.goTmp2 = this.goTmp.transform.FindChild("Logtext").gameObject;
 
         // Keys "1" to "14" choose the text, and items 5 to 12 share the archive_05 image. Any
         // other key leaves the prefab's default text and image.

@@ -314,7 +314,7 @@ public class ResultManager : MonoBehaviour {
 
         yield return new WaitForSeconds( 4.0f );
 
-        AppManager.instance.strLoadScene = strNextSceneName[0].ToString();
+        AppManager.instance.strLoadScene = strNextSceneName[0];
 
         AppManager.instance.setMoveScene( "Load" );
     }

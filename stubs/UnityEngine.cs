@@ -74,8 +74,6 @@ namespace UnityEngine
 
         public Transform transform { get { return this.trTransform; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return this.bActive; } }
 
         /// <summary>
