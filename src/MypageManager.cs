@@ -586,11 +586,11 @@ public class MypageManager : MonoBehaviour
     /// <summary>
     /// ぽっぷあっぷにボタンイベントを付与する
     /// </summary>
-    public void setPopUpBtnAddFunc(string strReplayGamePop,string strTarget = "",string strTarget2 = "")
+    public void setPopUpBtnAddFunc(string strPopUpType,string strTarget = "",string strTarget2 = "")
     {
         // The case names are string keys that callers pass in, spellings included, such as
         // "Recovory". Renaming a case also means changing every caller.
-        switch (strReplayGamePop)
+        switch (strPopUpType)
         {
             case "ReplayGamePop":
                 // The stage number is read from prefs when the button is bound, not when it is
@@ -691,11 +691,11 @@ public class MypageManager : MonoBehaviour
         // Spending happens only when the purchase flag reads exactly "0"; any other value skips
         // the deduction and starts the stage at no cost.
         if(PPManager.instance.getPPPurchase("yotumegami_mugen_odango") == "0"){
-            float f2 = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
-            f2 = this.setMarumeProccese(f2);
+            float fUsePower = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
+            fUsePower = this.setMarumeProccese(fUsePower);
 
             //もし必要精神力よりも溜まっている精神力が少ない場合は何も処理しない
-            if(f2 < float.Parse(strTargetGameNum[1],CultureInfo.InvariantCulture))
+            if(fUsePower < float.Parse(strTargetGameNum[1],CultureInfo.InvariantCulture))
             {
                 AudioManager.instance._Play("button");
                 Destroy(this.goPopUp);
@@ -1229,11 +1229,11 @@ public class MypageManager : MonoBehaviour
         // Adds the item's fraction to the gauge. For example, 0.5 plus a senbei's 0.2 gives 0.7,
         // shown as "70/100".
         this.goPowerGauge.GetComponent<UISprite>().fillAmount += float.Parse(strArrArgs[0],CultureInfo.InvariantCulture);
-        float f = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
-        f = this.setMarumeProccese(f);
-        f *= 100.0f;
-        this.goPowerText.GetComponent<UILabel>().text = f.ToString() + "/100";
-        PlayerPrefs.SetFloat("Sutamina",f / 100.0f);
+        float fPowerGauge = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
+        fPowerGauge = this.setMarumeProccese(fPowerGauge);
+        fPowerGauge *= 100.0f;
+        this.goPowerText.GetComponent<UILabel>().text = fPowerGauge.ToString() + "/100";
+        PlayerPrefs.SetFloat("Sutamina",fPowerGauge / 100.0f);
         PlayerPrefs.Save();
     }
 
@@ -1262,9 +1262,9 @@ public class MypageManager : MonoBehaviour
     /// </summary>
     private void savePower()
     {
-        float f = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
-        f = this.setMarumeProccese(f);
-        PlayerPrefs.SetFloat("Sutamina",f);
+        float fSavePower = this.goPowerGauge.GetComponent<UISprite>().fillAmount;
+        fSavePower = this.setMarumeProccese(fSavePower);
+        PlayerPrefs.SetFloat("Sutamina",fSavePower);
         PlayerPrefs.Save();
     }
 
@@ -1575,10 +1575,10 @@ public class MypageManager : MonoBehaviour
 
     private void showShopMenu()
     {
-        string strVersion = "Mypage_Relese";
-        Dictionary<string, object> strEventName = new Dictionary<string, object>();
-        strEventName.Add("showShopMenu", "1");
-        Analytics.CustomEvent (strVersion, strEventName);
+        string strEventName = "Mypage_Relese";
+        Dictionary<string, object> dicEventData = new Dictionary<string, object>();
+        dicEventData.Add("showShopMenu", "1");
+        Analytics.CustomEvent (strEventName, dicEventData);
         AudioManager.instance._Play("button");
         // Any open popup is destroyed first, so the shop is not covered by a stale dialog.
         if(this.goPopUp != null)

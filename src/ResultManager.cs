@@ -551,10 +551,10 @@ public class ResultManager : MonoBehaviour {
 
 	private void showShopMenu() {
 
-        string eventName = "Result_Relese";
-        Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add("showShopMenu","1");
-        Analytics.CustomEvent(eventName, dic);
+        string strEventName = "Result_Relese";
+        Dictionary<string, object> dicEventData = new Dictionary<string, object>();
+        dicEventData.Add("showShopMenu","1");
+        Analytics.CustomEvent(strEventName, dicEventData);
 
 		AudioManager.instance._Play("button");
 			
@@ -820,9 +820,9 @@ public class ResultManager : MonoBehaviour {
 	/// Binds the buttons found by the last setPopUp call. Each case assumes the matching button
 	/// type was used, because goTmp, goTmp2 and goTmp3 are read as they stand.
 	/// </summary>
-	private void setPopUpBtnAddFunc(string strReplayGamePop, string strTarget = "", string strTarget2 = "") {
+	private void setPopUpBtnAddFunc(string strPopUpType, string strTarget = "", string strTarget2 = "") {
 
-		switch (strReplayGamePop) {
+		switch (strPopUpType) {
 
 			case "startNextBtn" :
 
