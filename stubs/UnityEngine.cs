@@ -205,16 +205,6 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
-        public int childCount { get { return this.lstChildren.Count; } }
-
-        /// <summary>
-        /// i番目の子を返す
-        /// </summary>
-        public Transform GetChild(int index)
-        {
-            return this.lstChildren[index];
-        }
-
         /// <summary>
         /// 直下の子を名前で探す。非表示の子も含む
         /// </summary>
@@ -568,9 +558,9 @@ namespace UnityEngine
                 if (tr.gameObject.activeSelf)
                 {
                     yield return tr.gameObject;
-                    for (int i = tr.childCount - 1; i >= 0; i--)
+                    foreach (Transform trChild in Enumerable.Reverse(tr.lstChildren))
                     {
-                        stkTodo.Push(tr.GetChild(i));
+                        stkTodo.Push(trChild);
                     }
                 }
             }
